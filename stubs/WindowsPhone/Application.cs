@@ -6,7 +6,7 @@ namespace System.Windows
 {
     public class Application
     {
-        static readonly XNamespace X = "http://schemas.microsoft.com/winfx/2006/xaml";
+        internal static readonly XNamespace X = "http://schemas.microsoft.com/winfx/2006/xaml";
 
         public Application()
         {

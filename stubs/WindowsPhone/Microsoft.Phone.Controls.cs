@@ -30,7 +30,7 @@ namespace Microsoft.Phone.Controls
             {
                 xaml = XElement.Load(stream);
             }
-            string className = xaml.Attribute("{http://schemas.microsoft.com/winfx/2006/xaml}Class").Value;
+            string className = xaml.Attribute(Application.X + "Class").Value;
             pages.Push((PhoneApplicationPage)Activator.CreateInstance(assembly.GetType(className)));
             Show();
             return true;
