@@ -119,12 +119,13 @@ namespace Mapping_Demo
             RevGeoCordBar.IsIndeterminate = true;
 
             // find the location with the Reverse Geocode Query
+            // An earlier query still running is unhooked, so its reply can't replace a later tap's text.
+            if (reverseGeocode != null)
+                reverseGeocode.QueryCompleted -= reverseGeocode_QueryCompleted;
             reverseGeocode = new ReverseGeocodeQuery();
             // A fresh coordinate built from just latitude and longitude is handed to the query,
             // separate from the one the pin overlay holds.
             reverseGeocode.GeoCoordinate = new GeoCoordinate(sourceGeoCoordinate.Latitude, sourceGeoCoordinate.Longitude);
-            // Each tap makes a new query and overwrites the field, so an earlier lookup still
-            // running will also finish here and can replace the text of a later one.
             reverseGeocode.QueryCompleted += reverseGeocode_QueryCompleted;
             reverseGeocode.QueryAsync();
         }

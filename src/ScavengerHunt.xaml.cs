@@ -140,14 +140,16 @@ namespace Mapping_Demo
             // the last drawn route stays on the map.
             if (wayPoints != null && wayPoints.Count > 1)
             {
-                if (null == routeQuery)
+                // A query still running answers for an older selection, so it is unhooked and a
+                // new one asks for the current waypoints.
+                if (null == routeQuery || routeQuery.IsBusy)
                 {
+                    if (null != routeQuery)
+                        routeQuery.QueryCompleted -= routeQuery_QueryCompleted;
                     routeQuery = new RouteQuery();
                     routeQuery.QueryCompleted += routeQuery_QueryCompleted;
                 }
 
-                // A change made while a query is running is dropped, not queued, so the drawn
-                // route can lag the current selection until the next change.
                 if (!routeQuery.IsBusy)
                 {
 

@@ -43,7 +43,7 @@ namespace Mapping_Demo
                 TimeSpan updateTimeSpan = new TimeSpan(0, 30, 0);
                 TimeSpan maxAgeSpan = new TimeSpan(0, 0, 5);
 
-                Windows.Devices.Geolocation.Geoposition geoposition = await geolocator.GetGeopositionAsync(updateTimeSpan, maxAgeSpan);
+                Windows.Devices.Geolocation.Geoposition geoposition = await geolocator.GetGeopositionAsync(maxAgeSpan, updateTimeSpan);
                 GeoCoordinate locationCoord = new GeoCoordinate(geoposition.Coordinate.Latitude, geoposition.Coordinate.Longitude);
                 distanceMap.Center = locationCoord;
                 distanceMap.ZoomLevel = 12;
