@@ -48,7 +48,7 @@ namespace Mapping_Demo
 
         /// <summary>
         /// Builds a single-choice icon on a shared group; the Loaded handler adds check boxes
-        /// instead, so this is not called from the shown code.
+        /// instead, so nothing calls this.
         /// </summary>
         private void AddRadioButtonToMap(MapLayer ml, string iconSource, double lat, double lon)
         {
@@ -83,20 +83,20 @@ namespace Mapping_Demo
             image.Height = 86;
             image.Width = 86;
 
-            var radioButton = new CheckBox();
-            radioButton.Content = image;
+            var checkBox = new CheckBox();
+            checkBox.Content = image;
             // The coordinate in Tag is what the check handlers add to or remove from the waypoint
             // list, so it has to match the overlay position.
-            radioButton.Tag = new GeoCoordinate(lat, lon);
-            radioButton.Style = Resources["IconCheckBoxStyle"] as System.Windows.Style;
-            radioButton.Checked += cb_Checked;
-            radioButton.Unchecked += cb_Unchecked;
+            checkBox.Tag = new GeoCoordinate(lat, lon);
+            checkBox.Style = Resources["IconCheckBoxStyle"] as System.Windows.Style;
+            checkBox.Checked += cb_Checked;
+            checkBox.Unchecked += cb_Unchecked;
 
 
             var mlayerButton = new MapOverlay();
             mlayerButton.GeoCoordinate = new GeoCoordinate(lat, lon);
 
-            mlayerButton.Content = radioButton;
+            mlayerButton.Content = checkBox;
             ml.Add(mlayerButton);
         }
 
