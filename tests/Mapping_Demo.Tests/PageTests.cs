@@ -1,7 +1,7 @@
 using Xunit;
 
 // Each test types commands into the emulator, as a user would, and reads the screens it prints.
-public class JobTests
+public class PageTests
 {
     const string View = "view scavangeMap 47.63 -122.24 11\n";
     const string Hunt = "tap scavengerHuntLink\n" + View + "tap scavangeMap 100 443\ntap scavangeMap 106 464\n";
